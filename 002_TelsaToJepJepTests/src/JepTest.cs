@@ -325,15 +325,15 @@ namespace TelsaTo.Jep.JepTests
             // Parsed numeric literals evaluate to JepDouble rather than a raw double. This is what
             // myAssertEquals unwraps.
             object o = jep.Evaluate(jep.Parse("2.1345"));
-            Assert.IsInstanceOfType(typeof(JepDouble), o);
+            Assert.IsInstanceOf(typeof(JepDouble), o);
             Assert.AreEqual(2.1345, ((JepDouble)o).DoubleValue);
 
             o = jep.Evaluate(jep.Parse("i"));
-            Assert.IsInstanceOfType(typeof(Complex), o);
+            Assert.IsInstanceOf(typeof(Complex), o);
             Assert.IsTrue(o.Equals(new Complex(0, 1)));
 
             o = jep.Evaluate(jep.Parse("\"asdf\""));
-            Assert.IsInstanceOfType(typeof(string), o);
+            Assert.IsInstanceOf(typeof(string), o);
             Assert.AreEqual("asdf", o);
         }
 
@@ -1089,7 +1089,7 @@ namespace TelsaTo.Jep.JepTests
 
             jep.Parse("1+1");
             object o = jep.Evaluate();
-            Assert.IsInstanceOfType(typeof(JepDouble), o);
+            Assert.IsInstanceOf(typeof(JepDouble), o);
             Assert.AreEqual(2.0, ((JepDouble)o).DoubleValue);
         }
 
@@ -1543,7 +1543,7 @@ namespace TelsaTo.Jep.JepTests
                 base.SetCurNumberOfParameters(1);
             }
 
-            public void run(Stack<object> aStack)
+            public override void Run(Stack<object> aStack)
             {
                 
                 called = true;

@@ -19,7 +19,7 @@ namespace TelsaTo.Jep.JepTests.Parser
             ASTOpNode opNode = new ASTOpNode(1);
             opNode.Op = new Operator("+", new Add(), 18);
             Assert.IsNotNull(opNode.GetOperator());
-            Assert.IsInstanceOfType(typeof(Operator), opNode.GetOperator());
+            Assert.IsInstanceOf(typeof(Operator), opNode.GetOperator());
         }
         
     }
