@@ -67,7 +67,7 @@ namespace TelsaTo.Jep
             AddFunction("complex", new RealFunction(2, a => new Complex(a[0], a[1])));
             AddFunction("polar", new RealFunction(2, a => new Complex(a[0] * Math.Cos(a[1]), a[0] * Math.Sin(a[1]))));
             AddFunction("binom", new RealFunction(2, a => RealFunction.Binom((int)a[0], (int)a[1])));
-            AddFunction("rand", new RealFunction(0, a => RealFunction.Random.NextDouble()));
+            AddFunction("rand", new RealFunction(0, a => Random.Shared.NextDouble()));
             AddFunction("if", new If());
             foreach (string name in new[] { "sum", "avg", "min", "max" }) AddFunction(name, new Aggregate(name));
         }

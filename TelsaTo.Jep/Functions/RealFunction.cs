@@ -8,8 +8,6 @@ namespace TelsaTo.Jep.Functions
     /// </summary>
     public class RealFunction : PostfixMathCommand
     {
-        public static readonly Random Random = new Random();
-
         private readonly Func<double[], object> function;
 
         public RealFunction(int numberOfParameters, Func<double[], object> function) : base(numberOfParameters)
