@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using TelsaTo.Jep;
 using TelsaTo.Jep.Types;
 using TelsaTo.Jep.Functions;
@@ -297,9 +298,7 @@ namespace TelsaTo.Jep.JepTests
             if (!result)
             {
                 System.Console.Write("Parse: ");
-                // Replace here is literal string replacement, not a regex, so the "\\s+" patterns
-                // only remove those exact characters.
-                System.Console.WriteLine(s.Replace(">\\s+", ">").Replace("\\s+<", "<"));
+                System.Console.WriteLine(Regex.Replace(Regex.Replace(s, ">\\s+", ">"), "\\s+<", "<"));
                 System.Console.WriteLine("actual:\t\t" + jep.ToString(actual));
                 if (!result) System.Console.WriteLine("expected:\t" + jep.ToString(expected));
             }
@@ -417,7 +416,7 @@ namespace TelsaTo.Jep.JepTests
                 jep.Evaluate();
                 NUnit.Framework.Assert.Fail("Exception should have been thrown when trying to evaluate a declared but undefined variable");
             }
-            catch (Exception)
+            catch (EvaluationException)
             {
             }
 
@@ -629,9 +628,9 @@ namespace TelsaTo.Jep.JepTests
         public void testNaN()
         {
             printTestHeader("Testing for NaN");
-            // Both operands are 1.0, so oz is 1, not infinity. This block only writes to the
-            // console and asserts nothing.
-            double one = 1.0, zero = 1.0;
+            // oz is 1/0, that is infinity. This block only writes to the console and asserts
+            // nothing.
+            double one = 1.0, zero = 0.0;
             double oz = one / zero;
             if (oz < 2.0)
                 Console.WriteLine("1/0<2 is true");
@@ -1158,11 +1157,9 @@ namespace TelsaTo.Jep.JepTests
                 try
                 {
                     jep.Evaluate();
-                    // This Assert.Fail throws NUnit's AssertionException, which the general catch
-                    // below also catches. The assertion therefore never takes effect.
                     Assert.Fail("No evaluation exception was thrown as expected.");
                 }
-                 catch (Exception) 
+                 catch (EvaluationException) 
                 {
                 }
             }

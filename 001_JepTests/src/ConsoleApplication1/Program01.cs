@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using TelsaTo.Jep;
 using TelsaTo.Jep.Types;
 using TelsaTo.Jep.Functions;
@@ -197,9 +198,7 @@ namespace ConsoleApplication1
             if (!matched)
             {
                 Console.Write("Parse: ");
-                // string.Replace matches literal text, not regular expressions, so these calls
-                // change only the exact text ">\s+" and "\s+<".
-                Console.WriteLine(s.Replace(@">\s+", ">").Replace(@"\s+<", "<"));
+                Console.WriteLine(Regex.Replace(Regex.Replace(s, @">\s+", ">"), @"\s+<", "<"));
                 Console.WriteLine("actual:\t\t" + jep.ToString(actual));
                 if (!matched) Console.WriteLine("expected:\t" + jep.ToString(expected));
             }

@@ -186,10 +186,9 @@ namespace JepTests
                 // Counts every physical line, blank and comment lines included, so the reported
                 // number matches the line in the resource text.
                 lineCount++;
-                // Blank lines and lines whose first non-space character is '#' are skipped. A line
-                // made only of spaces passes the length check, and then Trim()[0] throws
-                // IndexOutOfRangeException.
-                if (line.Length == 0 || line.Trim()[0] == '#')
+                // Blank lines, lines made only of spaces and lines whose first non-space
+                // character is '#' are skipped.
+                if (line.Trim().Length == 0 || line.Trim()[0] == '#')
                     continue;
                 return line;
             }
