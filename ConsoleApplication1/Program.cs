@@ -191,10 +191,10 @@ namespace ConsoleApplication1
         public void assertEqNodes(string s, INode expected, INode actual)
         {
             bool matched = compareRecursive(expected, actual);
-            // Print mode 1 is saved, turned on while the trees are printed, and then restored, so
-            // the shared instance's output settings are the same for later tests.
-            bool oldMode = jep.PrintVisitor.GetMode(1);
-            jep.PrintVisitor.SetMode(1, true);
+            // The FULL_BRACKET print mode is saved, turned on while the trees are printed, and then
+            // restored, so the shared instance's output settings are the same for later tests.
+            bool oldMode = jep.PrintVisitor.GetMode(PrintVisitor.FULL_BRACKET);
+            jep.PrintVisitor.SetMode(PrintVisitor.FULL_BRACKET, true);
             if (!matched)
             {
                 Console.Write("Parse: ");
@@ -203,7 +203,7 @@ namespace ConsoleApplication1
                 if (!matched) Console.WriteLine("expected:\t" + jep.ToString(expected));
             }
 
-            jep.PrintVisitor.SetMode(1, oldMode);
+            jep.PrintVisitor.SetMode(PrintVisitor.FULL_BRACKET, oldMode);
             NUnit.Framework.Assert.IsTrue(matched, "expected: " + jep.ToString(expected) + " actual: " + jep.ToString(actual));
         }
         #endregion test methods

@@ -285,15 +285,15 @@ namespace TelsaTo.Jep.JepTests
         }
 
         /// <summary>
-        /// Turns on print mode 1 only while reporting a mismatch, then restores the caller's
+        /// Turns on FULL_BRACKET only while reporting a mismatch, then restores the caller's
         /// setting. The assertion message itself is built after that restore.
         /// </summary>
         public void assertEqNodes(string s, INode expected, INode actual)
         {
             bool result = compareRecursive(expected, actual);
 
-            bool b = jep.PrintVisitor.GetMode(1);
-            jep.PrintVisitor.SetMode(1, true);
+            bool b = jep.PrintVisitor.GetMode(PrintVisitor.FULL_BRACKET);
+            jep.PrintVisitor.SetMode(PrintVisitor.FULL_BRACKET, true);
 
             if (!result)
             {
@@ -303,7 +303,7 @@ namespace TelsaTo.Jep.JepTests
                 if (!result) System.Console.WriteLine("expected:\t" + jep.ToString(expected));
             }
 
-            jep.PrintVisitor.SetMode(1, b);
+            jep.PrintVisitor.SetMode(PrintVisitor.FULL_BRACKET, b);
 
             NUnit.Framework.Assert.IsTrue(result, "expected: " + jep.ToString(expected) + " actual: " + jep.ToString(actual));
         }
@@ -981,9 +981,9 @@ namespace TelsaTo.Jep.JepTests
         {
             printTestHeader("Lazy Logical");
             // Swaps in LazyLogical for && and || so the right operand is skipped when the left one
-            // decides the result. The arguments 0 and 1 select AND and OR behaviour.
-            jep.OpTab.GetAnd().SetPFMC(new LazyLogical(0));
-            jep.OpTab.GetOr().SetPFMC(new LazyLogical(1));
+            // decides the result. LazyLogical.AND and OR select the behaviour.
+            jep.OpTab.GetAnd().SetPFMC(new LazyLogical(LazyLogical.AND));
+            jep.OpTab.GetOr().SetPFMC(new LazyLogical(LazyLogical.OR));
 
             // SideEffect records whether the interpreter called it. The flag is reset after every
             // check so each case starts from false.

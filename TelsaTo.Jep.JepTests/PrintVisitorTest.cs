@@ -18,10 +18,10 @@ namespace TelsaTo.Jep.JepTests {
       Assert.AreEqual( expr, jep.RootNodeToString() );
       
       expr = "x*y/z";
-      // With mode 1 switched on, every operand and subexpression is wrapped in brackets, showing
-      // left-to-right grouping of * and /.
+      // With FULL_BRACKET switched on, every operand and subexpression is wrapped in brackets,
+      // showing left-to-right grouping of * and /.
       string correctOutput="((x)*(y))/(z)";
-      jep.PrintVisitor.SetMode(1, true);
+      jep.PrintVisitor.SetMode(PrintVisitor.FULL_BRACKET, true);
       jep.Parse(expr);
       Assert.AreEqual(correctOutput, jep.RootNodeToString() );
     }

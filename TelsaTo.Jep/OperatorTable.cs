@@ -18,8 +18,8 @@ namespace TelsaTo.Jep
         public OperatorTable()
         {
             assign = Put(new Operator("=", new Assign(), 1) { RightAssociative = true });
-            or = Put(new Operator("||", new LazyLogical(1), 2));
-            and = Put(new Operator("&&", new LazyLogical(0), 3));
+            or = Put(new Operator("||", new LazyLogical(LazyLogical.OR), 2));
+            and = Put(new Operator("&&", new LazyLogical(LazyLogical.AND), 3));
             foreach (string s in new[] { "==", "!=" }) Put(new Operator(s, new Comparative(s), 4));
             foreach (string s in new[] { "<", ">", "<=", ">=" }) Put(new Operator(s, new Comparative(s), 5));
             add = Put(new Operator("+", new Add(), 6));
