@@ -352,9 +352,8 @@ namespace TelsaTo.Jep.JepTests.Standard
             Complex value = new Complex(1.1, 2.2);
             double expected = 1.1;
             double actual = value.Re;
-            // Values are boxed so the object overload of AreEqual compares them exactly, with no
-            // delta.
-            Assert.AreEqual((object)expected, (object)actual);
+            // With no delta, AreEqual compares the values exactly.
+            Assert.AreEqual(expected, actual);
         }
 
         [Test]
@@ -363,7 +362,7 @@ namespace TelsaTo.Jep.JepTests.Standard
             Complex value = new Complex(1.1, 2.2);
             double expected = 2.2;
             double actual = value.Im;
-            Assert.AreEqual((object)expected, (object)actual);
+            Assert.AreEqual(expected, actual);
         }
 
         /// <summary>
@@ -376,7 +375,7 @@ namespace TelsaTo.Jep.JepTests.Standard
             Complex value = new Complex(1.1, 2.2);
             float expected = 1.1f;
             float actual = value.FloatValue();
-            Assert.AreEqual((object)expected, (object)actual);
+            Assert.AreEqual(expected, actual);
         }
 
         [Test]
@@ -385,7 +384,7 @@ namespace TelsaTo.Jep.JepTests.Standard
             Complex value = new Complex(1.1, 2.2);
             double expected = 1.1;
             double actual = value.DoubleValue();
-            Assert.AreEqual((object)expected, (object)actual);
+            Assert.AreEqual(expected, actual);
         }
 
         [Test]
@@ -479,7 +478,7 @@ namespace TelsaTo.Jep.JepTests.Standard
             Complex value = new Complex();
             double expected = 0d;
             double actual = value.Arg();
-            Assert.AreEqual((object)expected, (object)actual);
+            Assert.AreEqual(expected, actual);
         }
 
         /// <summary>
@@ -524,7 +523,7 @@ namespace TelsaTo.Jep.JepTests.Standard
             Complex value = new Complex(2d, 3d);
             double expected = 13d;
             double actual = value.Abs2();
-            Assert.AreEqual((object)expected, (object)actual);
+            Assert.AreEqual(expected, actual);
         }
 
         /// <summary>
@@ -536,7 +535,7 @@ namespace TelsaTo.Jep.JepTests.Standard
             Complex value = new Complex(3d, 4d);
             double expected = 5d;
             double actual = value.Abs();
-            Assert.AreEqual((object)expected, (object)actual);
+            Assert.AreEqual(expected, actual);
         }
 
         /// <summary>
@@ -549,7 +548,7 @@ namespace TelsaTo.Jep.JepTests.Standard
             Complex value = new Complex(re);
             double actual = value.Re;
             double expected = 1.1;
-            Assert.AreEqual((object)expected, (object)actual);
+            Assert.AreEqual(expected, actual);
         }
 
         /// <summary>
@@ -573,8 +572,8 @@ namespace TelsaTo.Jep.JepTests.Standard
             double actualRe = value.Re;
             double expectedIm = 2.2;
             double actualIm = value.Im;
-            Assert.AreEqual((object)expectedIm, (object)actualIm);
-            Assert.AreEqual((object)expectedRe, (object)actualRe);
+            Assert.AreEqual(expectedIm, actualIm);
+            Assert.AreEqual(expectedRe, actualRe);
         }
 
         /// <summary>
