@@ -64,16 +64,13 @@ namespace ConsoleApplication1
         /** Calculates an expression return Object. */
         protected object calcValue(INode node)
         {
-            object val;
-            val = jep.Evaluate(node);
-            return val;
+            return jep.Evaluate(node);
         }
         /** Calculates an expression return Object. */
         protected object calcValue(string expr)
         {
             INode n = jep.Parse(expr);
-            object val = calcValue(n);
-            return val;
+            return calcValue(n);
         }
 
         // asserts that two objects are equal

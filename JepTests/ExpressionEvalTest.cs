@@ -202,8 +202,7 @@ namespace JepTests
             }
             catch (ParseException pe)
             {
-                string message = pe.Message;
-                throw new Exception("Error while parsing line " + lineCount + ": " + message);
+                throw new Exception("Error while parsing line " + lineCount + ": " + pe.Message);
             }
             object ans;
             try
@@ -215,9 +214,7 @@ namespace JepTests
             }
             catch (EvaluationException e)
             {
-                string message = e.Message;
-                message += e.StackTrace;
-                throw new Exception(">>>Error while evaluating line " + lineCount + ": " + message);
+                throw new Exception(">>>Error while evaluating line " + lineCount + ": " + e.Message + e.StackTrace);
             }
             return ans;
         }

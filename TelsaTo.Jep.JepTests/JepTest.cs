@@ -58,17 +58,13 @@ namespace TelsaTo.Jep.JepTests
 
         protected object calcValue(INode node)
         {
-            object o = jep.Evaluate(node);
-
-            return o;
+            return jep.Evaluate(node);
         }
 
         protected object calcValue(string expr)
         {
             INode n = jep.Parse(expr);
-            object o = calcValue(n);
-
-            return o;
+            return calcValue(n);
         }
 
         /// <summary>
