@@ -217,11 +217,11 @@ namespace ConsoleApplication1
         {
             printTestHeader("Testing for NaN");
 
-            double pixelRange = 1;
-            double insideH = 1;
-            // With both values 1, scale is 1 and the first message prints.
-            double scale = pixelRange / insideH;
-            if (scale < 2)
+            double numerator = 1;
+            double denominator = 1;
+            // With both values 1, quotient is 1 and the first message prints.
+            double quotient = numerator / denominator;
+            if (quotient < 2)
                 System.Console.WriteLine("1/0<2 is true");
             else System.Console.WriteLine("1/0<2 is false");
             jep.AddVariable("x", Double.NaN);

@@ -154,7 +154,7 @@ namespace TelsaTo.Jep.JepTests
         /// Tolerance overload. Only a boxed double counts as a match. A JepDouble result goes to
         /// the else branch and is reported as a failure.
         /// </summary>
-        public void valueTest(string expr, double a, double tol)
+        public void valueTest(string expr, double expected, double tol)
         {
             object act = this.calcValue(expr);
 
@@ -163,20 +163,20 @@ namespace TelsaTo.Jep.JepTests
                 double d = (double)act;
 
                 // Strict less-than, so a difference exactly equal to tol fails.
-                if (Math.Abs(d - a) < tol)
+                if (Math.Abs(d - expected) < tol)
                 {
                     System.Console.WriteLine("Success value of \"" + expr + "\" is " + act);
                 }
                 else
                 {
-                    System.Console.WriteLine("Error value of \"" + expr + "\" is " + act + " should be " + a);
-                    NUnit.Framework.Assert.AreEqual(a, d, tol, expr);
+                    System.Console.WriteLine("Error value of \"" + expr + "\" is " + act + " should be " + expected);
+                    NUnit.Framework.Assert.AreEqual(expected, d, tol, expr);
                 }
             }
             else
             {
-                System.Console.WriteLine("Error value of \"" + expr + "\" is " + act + " should be " + a);
-                NUnit.Framework.Assert.Fail("<" + expr + "> expected: <" + a + "> but was <" + act + ">");
+                System.Console.WriteLine("Error value of \"" + expr + "\" is " + act + " should be " + expected);
+                NUnit.Framework.Assert.Fail("<" + expr + "> expected: <" + expected + "> but was <" + act + ">");
             }
 
 
@@ -288,7 +288,7 @@ namespace TelsaTo.Jep.JepTests
         {
             bool result = compareRecursive(expected, actual);
 
-            bool b = jep.PrintVisitor.GetMode(PrintVisitor.FULL_BRACKET);
+            bool oldMode = jep.PrintVisitor.GetMode(PrintVisitor.FULL_BRACKET);
             jep.PrintVisitor.SetMode(PrintVisitor.FULL_BRACKET, true);
 
             if (!result)
@@ -299,7 +299,7 @@ namespace TelsaTo.Jep.JepTests
                 if (!result) System.Console.WriteLine("expected:\t" + jep.ToString(expected));
             }
 
-            jep.PrintVisitor.SetMode(PrintVisitor.FULL_BRACKET, b);
+            jep.PrintVisitor.SetMode(PrintVisitor.FULL_BRACKET, oldMode);
 
             NUnit.Framework.Assert.IsTrue(result, "expected: " + jep.ToString(expected) + " actual: " + jep.ToString(actual));
         }
