@@ -21,7 +21,7 @@ namespace TelsaTo.Jep.JepTests
             jep.AddStandardConstants();
         }
 
-        /// <summary>The console program's job: add under a name of its own takes any number of arguments.</summary>
+        /// <summary>The console program's expression: add under a name of its own takes any number of arguments.</summary>
         [Test]
         public void AddRegisteredUnderItsOwnNameSumsSixArguments()
         {
